@@ -12,8 +12,14 @@ namespace BriraRio.Services;
 /// </summary>
 public class AnnouncementService
 {
-    private const string PanelAlertUrl = "https://api.announcements.example/PanelAlert";
-    private const string BannerUrl = "https://api.announcements.example/cloudalert";
+    /// <summary>
+    /// Base of every web endpoint of the app (announcements, player list, update file). The
+    /// environment variable BRIRARIO_API_BASE points it elsewhere, read once.
+    /// </summary>
+    public static readonly string ApiBase = Environment.GetEnvironmentVariable("BRIRARIO_API_BASE") ?? "https://api.announcements.example";
+
+    private static readonly string PanelAlertUrl = $"{ApiBase}/PanelAlert";
+    private static readonly string BannerUrl = $"{ApiBase}/cloudalert";
     
     private readonly HttpClient _httpClient;
 

@@ -151,7 +151,7 @@ namespace BriraRio.Platforms.Android
         {
             Log.Info(LOG_TAG, "=== RunP2PCore START ===");
             Log.Info(LOG_TAG, $"Thread ID: {Java.Lang.Thread.CurrentThread().Id}");
-            Log.Info(LOG_TAG, $"IsMainThread: {global::Android.OS.Looper.MyLooper() == global::Android.OS.Looper.MainLooper}");
+            Log.Info(LOG_TAG, $"IsMainThread: {(global::Android.OS.Looper.MyLooper() == global::Android.OS.Looper.MainLooper)}");
 
             try
             {
