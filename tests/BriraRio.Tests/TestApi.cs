@@ -7,7 +7,8 @@ namespace BriraRio.Tests;
 
 /// <summary>
 /// The API stand-in, run in-process on a free loopback port before any app class reads
-/// BRIRARIO_API_BASE; its www folder is a fresh temporary folder.
+/// BRIRARIO_API_BASE, then the app on the device stand-in; the www and device folders are fresh
+/// temporary folders.
 /// </summary>
 public static class TestApi
 {
@@ -23,6 +24,7 @@ public static class TestApi
         _app.StartAsync().GetAwaiter().GetResult();
         Base = _app.Urls.First();
         Environment.SetEnvironmentVariable("BRIRARIO_API_BASE", Base);
+        TestPhone.Boot();
     }
 
     /// <summary>Runs the action with the server down, then starts it again on the same port.</summary>
