@@ -29,6 +29,7 @@ public sealed class Phone
     private readonly List<BindableObject> _touchables = new();
     private Window _window = null!;
     private Page? _shown;
+    private volatile bool _inCommand;
 
     private Phone(UiThread ui) { _ui = ui; }
 
@@ -94,13 +95,30 @@ public sealed class Phone
         var result = new TaskCompletionSource<T>();
         lock (_dialogs)
             _dialogs.Add((text, line => result.TrySetResult(answer(line))));
+        // One that pops up between commands is printed at once; during a command the screen shows it.
+        if (!_inCommand)
+            Console.WriteLine(Dialog(text));
         return result.Task;
     }
 
     /// <summary>Runs one command line and returns the screen after the UI has settled.</summary>
     public string Run(string line)
     {
-        line = line.Trim();
+        _inCommand = true;
+        try
+        {
+            return Command(line.Trim());
+        }
+        finally
+        {
+            _inCommand = false;
+        }
+    }
+
+    private static string Dialog(string text) => $"-- dialog --\n{text}\n(the next line answers it)";
+
+    private string Command(string line)
+    {
         (string Text, Func<string, bool> Answer)? dialog;
         lock (_dialogs)
             dialog = _dialogs.Count > 0 ? _dialogs[0] : null;
@@ -184,7 +202,7 @@ public sealed class Phone
     }
 
     /// <summary>The tab bar, the page's title and its visible elements; touchables are numbered.</summary>
-    public string Show()
+    private string Show()
     {
         Settle();
         return _ui.Run(() =>
@@ -199,7 +217,7 @@ public sealed class Phone
                 Draw(page.Content, screen, 1);
             lock (_dialogs)
                 foreach (var dialog in _dialogs.Take(1))
-                    screen.AppendLine("-- dialog --").AppendLine(dialog.Text).AppendLine("(the next line answers it)");
+                    screen.AppendLine(Dialog(dialog.Text));
             return screen.ToString();
         });
     }

@@ -3,7 +3,7 @@
 using BriraRio.Device;
 
 var phone = Phone.Boot();
-Console.WriteLine(phone.Show());
+Console.WriteLine(phone.Run("show"));
 Console.WriteLine(Phone.Help);
 while (Console.ReadLine() is { } line && line.Trim() != "quit")
     Console.WriteLine(phone.Run(line));

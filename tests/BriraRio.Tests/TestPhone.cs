@@ -20,7 +20,7 @@ public static class TestPhone
     internal static void Boot()
     {
         Phone = Phone.Boot();
-        FirstScreen = Phone.Show();
+        FirstScreen = Phone.Run("show");
     }
 
     public static string Run(string command) => Screen = Phone.Run(command);
