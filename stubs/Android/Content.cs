@@ -104,20 +104,19 @@ namespace Android.Content
             var type = service.Component ?? throw new ArgumentException("Service Intent must be explicit");
             Main.Post(() =>
             {
-                Service? instance;
+                Service? running;
+                bool create;
                 lock (Running)
                 {
-                    if (!Running.TryGetValue(type, out instance))
-                        Running[type] = instance = (Service)Activator.CreateInstance(type)!;
-                    else
-                        instance = null;
+                    create = !Running.TryGetValue(type, out running);
+                    if (create)
+                        Running[type] = running = (Service)Activator.CreateInstance(type)!;
                 }
-                var created = instance ?? Running[type];
-                if (instance != null)
-                    instance.OnCreate();
-                var binder = created.OnBind(service);
+                if (create)
+                    running!.OnCreate();
+                var binder = running!.OnBind(service);
                 lock (Running)
-                    Connections[conn] = (created, service);
+                    Connections[conn] = (running, service);
                 conn.OnServiceConnected(new ComponentName(PackageName, type.FullName!), binder);
             });
             return true;

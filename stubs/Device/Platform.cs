@@ -198,21 +198,27 @@ public sealed class UiTicker(UiThread ui) : Microsoft.Maui.Animations.ITicker
     public int MaxFps { get; set; } = 60;
     public Action? Fire { get; set; }
 
+    private bool _scheduled;
+
     public void Start()
     {
-        if (IsRunning)
-            return;
         IsRunning = true;
-        Frame();
+        if (!_scheduled)
+            Frame();
     }
 
     public void Stop() => IsRunning = false;
 
-    private void Frame() => ui.DispatchDelayed(TimeSpan.FromMilliseconds(1000.0 / MaxFps), () =>
+    private void Frame()
     {
-        if (!IsRunning)
-            return;
-        Fire?.Invoke();
-        Frame();
-    });
+        _scheduled = true;
+        ui.DispatchDelayed(TimeSpan.FromMilliseconds(1000.0 / MaxFps), () =>
+        {
+            _scheduled = false;
+            if (!IsRunning)
+                return;
+            Fire?.Invoke();
+            Frame();
+        });
+    }
 }
