@@ -301,20 +301,20 @@ public class JobTests
         await host.CloseRoomAsync();
     }
 
-    private static void PutUpdate(int randomBytes, params string[] names)
+    private static void PutUpdate(int randomBytes, string name)
     {
-        using var zip = ZipFile.Open(Path.Combine(TestApi.Www, "update.zip"), ZipArchiveMode.Create);
-        foreach (var name in names)
-        {
-            using var entry = zip.CreateEntry(name, CompressionLevel.NoCompression).Open();
-            entry.Write(Random.Shared.GetItems<byte>(Enumerable.Range(0, 256).Select(b => (byte)b).ToArray(), randomBytes));
-        }
+        var zipPath = Path.Combine(TestApi.Www, "update.zip");
+        File.Delete(zipPath);
+        using var zip = ZipFile.Open(zipPath, ZipArchiveMode.Create);
+        using var entry = zip.CreateEntry(name, CompressionLevel.NoCompression).Open();
+        var bytes = new byte[randomBytes];
+        Random.Shared.NextBytes(bytes);
+        entry.Write(bytes);
     }
 
     [Fact]
     public void Update_DownloadsTheApkAndOpensIt_FailsWithoutOne_AndCancels()
     {
-        File.Delete(Path.Combine(TestApi.Www, "update.zip"));
         PutUpdate(1000, "release/BriraRio.apk");
         Run("tab 4");
         Assert.Contains("当前版本 0.0.7Pre01_Android", Screen);
@@ -328,13 +328,12 @@ public class JobTests
         try { Tap("安装"); } finally { Console.SetOut(console); }
         Assert.Contains("[device] open: " + apk, output.ToString());
 
-        File.Delete(Path.Combine(TestApi.Www, "update.zip"));
         PutUpdate(1000, "readme.txt");
         Tap("下载更新");
-        Assert.DoesNotContain("[", WaitFor("下载失败: 解压后未找到APK文件").Split("下载失败")[1].Split('\n')[1]);
+        Assert.DoesNotContain("] 安装", WaitFor("下载失败: 解压后未找到APK文件"));
 
-        File.Delete(Path.Combine(TestApi.Www, "update.zip"));
-        PutUpdate(8 << 20, "big.apk");
+        // About 20 s at the stand-in's speed: the screen settles mid-download.
+        PutUpdate(24 << 20, "big.apk");
         Tap("下载更新");
         Assert.Contains("下载已取消", Tap("取消"));
     }
