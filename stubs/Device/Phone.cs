@@ -20,7 +20,7 @@ public sealed class Phone
     // Icon font glyphs that stand alone on a touchable, by their Material name.
     private static readonly Dictionary<string, string> Icons = new()
     {
-        ["\uE7F4"] = "(bell)", ["\uE5C4"] = "(back)", ["\uE5D5"] = "(refresh)", ["\uE7EF"] = "(group)",
+        ["\uE7F4"] = "(bell)", ["\uE5C4"] = "(back)", ["\uE5D5"] = "(refresh)",
     };
 
     private readonly UiThread _ui;
@@ -119,13 +119,17 @@ public sealed class Phone
 
     private string Command(string line)
     {
-        (string Text, Func<string, bool> Answer)? dialog;
+        (string Text, Func<string, bool> Answer)? dialog = null;
         lock (_dialogs)
-            dialog = _dialogs.Count > 0 ? _dialogs[0] : null;
+        {
+            if (_dialogs.Count > 0)
+            {
+                dialog = _dialogs[0];
+                _dialogs.RemoveAt(0);
+            }
+        }
         if (dialog != null)
         {
-            lock (_dialogs)
-                _dialogs.RemoveAt(0);
             _ui.Run(() => dialog.Value.Answer(line));
             return Show();
         }
@@ -213,8 +217,11 @@ public sealed class Phone
                 t == shell.CurrentItem.CurrentItem ? $"<{i + 1} {t.Title}>" : $"{i + 1} {t.Title}")));
             screen.AppendLine($"== {_shown?.Title} ==");
             _touchables.Clear();
+            var content = new StringBuilder();
             if (_shown is ContentPage page)
-                Draw(page.Content, screen, 1);
+                Draw(page.Content, content);
+            foreach (var line in content.ToString().Split('\n', StringSplitOptions.RemoveEmptyEntries))
+                screen.AppendLine("  " + line);
             lock (_dialogs)
                 foreach (var dialog in _dialogs.Take(1))
                     screen.AppendLine(Dialog(dialog.Text));
@@ -222,54 +229,53 @@ public sealed class Phone
         });
     }
 
-    private void Draw(Element? element, StringBuilder screen, int depth)
+    private void Draw(Element? element, StringBuilder screen)
     {
         if (element == null || element is VisualElement { IsVisible: false })
             return;
-        var indent = new string(' ', depth * 2);
         switch (element)
         {
             case Label label:
                 if (!string.IsNullOrEmpty(label.Text) && label.FontFamily != "MaterialIcons")
-                    foreach (var text in label.Text.TrimEnd('\n').Split('\n'))
-                        screen.AppendLine(indent + text.TrimEnd('\r'));
+                    foreach (var text in label.Text.Split('\n', StringSplitOptions.RemoveEmptyEntries))
+                        screen.AppendLine(text.TrimEnd('\r'));
                 return;
             case Button button:
-                screen.AppendLine($"{indent}[{Number(button)}] {button.Text}{(button.IsEnabled ? "" : " (disabled)")}");
+                screen.AppendLine($"[{Number(button)}] {button.Text}{(button.IsEnabled ? "" : " (disabled)")}");
                 return;
             case Entry entry:
-                screen.AppendLine($"{indent}[{Number(entry)}] 输入: \"{entry.Text}\" ({entry.Placeholder})");
+                screen.AppendLine($"[{Number(entry)}] 输入: \"{entry.Text}\" ({entry.Placeholder})");
                 return;
             case ProgressBar progress:
-                screen.AppendLine($"{indent}进度条: {progress.Progress * 100:0}%");
+                screen.AppendLine($"进度条: {progress.Progress * 100:0}%");
                 return;
             case Switch toggle:
-                screen.AppendLine($"{indent}[{Number(toggle)}] 开关: {(toggle.IsToggled ? "on" : "off")}{(toggle.IsEnabled ? "" : " (disabled)")}");
+                screen.AppendLine($"[{Number(toggle)}] 开关: {(toggle.IsToggled ? "on" : "off")}{(toggle.IsEnabled ? "" : " (disabled)")}");
                 return;
             case CollectionView list:
                 foreach (var item in list.ItemsSource ?? Array.Empty<object>())
                 {
                     var row = (View)list.ItemTemplate.CreateContent();
                     row.BindingContext = item;
-                    Draw(row, screen, depth);
+                    Draw(row, screen);
                 }
                 return;
             case View view when view.GestureRecognizers.OfType<TapGestureRecognizer>().Any():
                 var inner = new StringBuilder();
                 var number = Number(view);
                 foreach (var child in ((IVisualTreeElement)view).GetVisualChildren().OfType<Element>())
-                    Draw(child, inner, 0);
+                    Draw(child, inner);
                 var lines = inner.ToString().Split('\n', StringSplitOptions.RemoveEmptyEntries).Select(l => l.TrimEnd('\r')).ToList();
                 var texts = lines.Where(l => !l.StartsWith('[')).ToList();
                 if (texts.Count == 0)
                     texts.AddRange(Glyphs(view));
-                screen.AppendLine($"{indent}[{number}] {string.Join(" · ", texts)}");
+                screen.AppendLine($"[{number}] {string.Join(" · ", texts)}");
                 foreach (var nested in lines.Where(l => l.StartsWith('[')))
-                    screen.AppendLine(indent + "  " + nested);
+                    screen.AppendLine("  " + nested);
                 return;
         }
         foreach (var child in ((IVisualTreeElement)element).GetVisualChildren().OfType<Element>())
-            Draw(child, screen, depth);
+            Draw(child, screen);
     }
 
     private static IEnumerable<string> Glyphs(Element element)
