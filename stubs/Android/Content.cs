@@ -77,7 +77,7 @@ namespace Android.Content
         private static readonly PowerManager Power = new();
         private static readonly NotificationManager Notifications = new();
         private static readonly Dictionary<Type, Service> Running = new();
-        private static readonly Dictionary<IServiceConnection, (Service Service, Intent Intent)> Connections = new();
+        private static readonly Dictionary<IServiceConnection, (Type Type, Intent Intent)> Connections = new();
 
         public string PackageName => "com.gartelin.brirario";
 
@@ -102,12 +102,16 @@ namespace Android.Content
         public bool BindService(Intent service, IServiceConnection conn, Bind flags)
         {
             var type = service.Component ?? throw new ArgumentException("Service Intent must be explicit");
+            lock (Running)
+                Connections[conn] = (type, service);
             Main.Post(() =>
             {
                 Service? running;
                 bool create;
                 lock (Running)
                 {
+                    if (!Connections.ContainsKey(conn))
+                        return;
                     create = !Running.TryGetValue(type, out running);
                     if (create)
                         Running[type] = running = (Service)Activator.CreateInstance(type)!;
@@ -115,8 +119,6 @@ namespace Android.Content
                 if (create)
                     running!.OnCreate();
                 var binder = running!.OnBind(service);
-                lock (Running)
-                    Connections[conn] = (running, service);
                 conn.OnServiceConnected(new ComponentName(PackageName, type.FullName!), binder);
             });
             return true;
@@ -124,7 +126,7 @@ namespace Android.Content
 
         public void UnbindService(IServiceConnection conn)
         {
-            (Service Service, Intent Intent) bound;
+            (Type Type, Intent Intent) bound;
             lock (Running)
             {
                 if (!Connections.Remove(conn, out bound))
@@ -132,14 +134,20 @@ namespace Android.Content
             }
             Main.Post(() =>
             {
-                bound.Service.OnUnbind(bound.Intent);
+                Service? running;
                 lock (Running)
                 {
-                    if (Connections.Values.Any(c => c.Service == bound.Service))
+                    if (!Running.TryGetValue(bound.Type, out running))
                         return;
-                    Running.Remove(bound.Service.GetType());
                 }
-                bound.Service.OnDestroy();
+                running.OnUnbind(bound.Intent);
+                lock (Running)
+                {
+                    if (Connections.Values.Any(c => c.Type == bound.Type))
+                        return;
+                    Running.Remove(bound.Type);
+                }
+                running.OnDestroy();
             });
         }
 
