@@ -176,7 +176,10 @@ public sealed class Phone
         return true;
     }
 
-    /// <summary>Waits (3 s at most) until the UI thread has been idle a while, giving a newly shown page its handler and appearing.</summary>
+    /// <summary>
+    /// Waits (3 s at most) until the UI thread has been idle a while with no web request open, giving
+    /// a newly shown page its handler and appearing.
+    /// </summary>
     private void Settle()
     {
         var deadline = Environment.TickCount64 + 3_000;

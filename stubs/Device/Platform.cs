@@ -1,6 +1,7 @@
 // Stand-in for the phone: the platform services that MAUI's Android layer gives the app on a
 // phone. The UI thread is the Android stand-in's main looper; preferences, the clipboard, folders,
 // the display and the launcher get plain implementations here.
+using System.Diagnostics;
 using System.Text.Json;
 using Android.OS;
 using Microsoft.Maui.ApplicationModel.DataTransfer;
@@ -10,12 +11,26 @@ using Microsoft.Maui.Storage;
 
 namespace BriraRio.Device;
 
-/// <summary>The UI thread: work posted here runs on the main looper, and is counted until done.</summary>
+/// <summary>
+/// The UI thread: work posted here runs on the main looper, and is counted until done; so is each
+/// web request until its answer is in, as a person waits for a page to load.
+/// </summary>
 public sealed class UiThread : SynchronizationContext, IDispatcher, IDispatcherProvider
 {
     private readonly Handler _handler = new(Looper.MainLooper);
     private int _pending;
     private long _lastActivity = Environment.TickCount64;
+
+    public UiThread()
+    {
+        ActivitySource.AddActivityListener(new ActivityListener
+        {
+            ShouldListenTo = source => source.Name == "System.Net.Http",
+            Sample = (ref ActivityCreationOptions<ActivityContext> _) => ActivitySamplingResult.AllData,
+            ActivityStarted = _ => Interlocked.Increment(ref _pending),
+            ActivityStopped = _ => Done(),
+        });
+    }
 
     public bool IsDispatchRequired => Looper.MyLooper() == null;
 
@@ -35,10 +50,15 @@ public sealed class UiThread : SynchronizationContext, IDispatcher, IDispatcherP
             }
             finally
             {
-                Interlocked.Exchange(ref _lastActivity, Environment.TickCount64);
-                Interlocked.Decrement(ref _pending);
+                Done();
             }
         }, (long)delay.TotalMilliseconds);
+    }
+
+    private void Done()
+    {
+        Interlocked.Exchange(ref _lastActivity, Environment.TickCount64);
+        Interlocked.Decrement(ref _pending);
     }
 
     /// <summary>Runs the function on the UI thread and waits for its result.</summary>

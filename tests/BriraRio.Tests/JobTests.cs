@@ -13,6 +13,14 @@ namespace BriraRio.Tests;
 /// <summary>The jobs of shared/JOBS.md, as a person runs them on the device stand-in.</summary>
 public class JobTests
 {
+    /// <summary>Each test starts on 首页, with no page that another test left on top of it.</summary>
+    public JobTests()
+    {
+        Run("tab 1");
+        for (var i = 0; i < 5 && Phone.ShownPage!.Navigation.NavigationStack.Count > 1; i++)
+            Run("back");
+    }
+
     private static string Alert(string tag, string text, bool show = true)
         => $$"""{"Show":{{(show ? "true" : "false")}},"TagID":"{{tag}}","Text":"{{text}}"}""";
 
@@ -187,6 +195,7 @@ public class JobTests
         var targetPort = ((IPEndPoint)target.LocalEndpoint).Port.ToString();
 
         Run("tab 2");
+        Type("例如: 25565", "");
         Type("请输入房主提供的提示码", " ");
         Assert.Contains("错误：请输入提示码", Tap("加入联机房间"));
         Type("请输入房主提供的提示码", "BriraRio_join0001");
