@@ -14,7 +14,7 @@ public partial class SettingsPage : ContentPage
 
         // Read before any toggle, so the switch starts matching the current theme; a null app
         // leaves it off.
-        DarkModeSwitch.IsToggled = Microsoft.Maui.Controls.Application.Current?.UserAppTheme == AppTheme.Dark;
+        DarkModeSwitch.IsToggled = Microsoft.Maui.Controls.Application.Current?.RequestedTheme == AppTheme.Dark;
 
         UpdateBatteryOptimizationButton();
 

@@ -239,6 +239,8 @@ namespace Android.App
 
             public Builder(Android.Content.Context context, string channelId) { }
 
+            public Builder(Android.Content.Context context) { }
+
             public Builder SetContentTitle(string title)
             {
                 _notification.Title = title;

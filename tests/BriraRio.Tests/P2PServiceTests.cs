@@ -87,6 +87,50 @@ public class P2PServiceTests
         target.Stop();
     }
 
+    /// <summary>The app's main thread; while it is busy, as on a slow phone, no connect comes.</summary>
+    private static readonly Android.OS.Handler Main = new(Android.OS.Looper.MainLooper);
+
+    [Fact]
+    public async Task ASecondStartWhileTheFirstIsPending_ReplacesItsBinding_AndTheFirstTimeoutFailsOnlyTheFirst()
+    {
+        using var service = new P2PServiceAndroid();
+        var started = 0;
+        service.CoreStarted += (_, _) => started++;
+        // The connects come after the first start's 10 s timeout, before the second's.
+        Main.Post(() => Thread.Sleep(12000));
+        var first = service.StartHostAsync("BriraRio_host0003");
+        await Task.Delay(5000);
+        var second = service.StartHostAsync("BriraRio_host0003");
+
+        Assert.False(await first.WaitAsync(TimeSpan.FromSeconds(15)));
+        Assert.True(await second);
+        Assert.Equal(1, started);
+
+        var stopped = NextLog(service, line => line == "P2P已停止");
+        await service.StopAsync();
+        await stopped;
+    }
+
+    [Fact]
+    public async Task AStartThatFailsBeforeTheConnect_LeavesNoBinding()
+    {
+        using var service = new P2PServiceAndroid();
+        var started = false;
+        service.CoreStarted += (_, _) => started = true;
+        using var busy = new ManualResetEventSlim();
+        Main.Post(busy.Wait);
+        var start = service.StartHostAsync("BriraRio_host0004");
+        service.TriggerErrorOccurred("启动P2P失败");
+        Assert.False(await start);
+
+        busy.Set();
+        var idle = new TaskCompletionSource();
+        Main.Post(idle.SetResult);
+        await idle.Task;
+        Assert.False(started);
+        Assert.False(service.IsRunning);
+    }
+
     private static int FreePort()
     {
         var probe = new TcpListener(IPAddress.Loopback, 0);

@@ -52,9 +52,9 @@ public class AnnouncementService
                 return null;
             }
 
-            // Escaped "\n" sequences and real newlines both become the platform newline. The
-            // escaped form is replaced first so it is not split.
-            text = text.Replace("\\n", Environment.NewLine).Replace("\n", Environment.NewLine);
+            // Escaped "\n" sequences and real newlines both become the platform newline. Real
+            // newlines are replaced first, so the inserted ones are not expanded again.
+            text = text.Replace("\n", Environment.NewLine).Replace("\\n", Environment.NewLine);
 
             return new PanelAlertData
             {

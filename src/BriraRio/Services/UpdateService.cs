@@ -10,6 +10,7 @@ public class UpdateService
     private readonly HttpClient _httpClient;
     private readonly Random _random;
     private CancellationTokenSource? _cancellationTokenSource;
+    private string? _extractDir;
 
     public static UpdateService Instance => _instance ??= new UpdateService();
 
@@ -114,7 +115,7 @@ public class UpdateService
         var cachePath = Microsoft.Maui.Storage.FileSystem.CacheDirectory;
         var randomFolder = _random.Next(10000, 100000).ToString();
         var zipFilePath = Path.Combine(cachePath, $"MCTUpdate_{randomFolder}.zip");
-        var extractDir = Path.Combine(cachePath, $"MCTExtract_{randomFolder}");
+        var extractDir = _extractDir = Path.Combine(cachePath, $"MCTExtract_{randomFolder}");
         
         try
         {
@@ -183,6 +184,9 @@ public class UpdateService
             {
                 if (File.Exists(zipFilePath))
                     File.Delete(zipFilePath);
+                // Without an APK nothing in the extract folder is kept.
+                if (string.IsNullOrEmpty(DownloadedApkPath) && Directory.Exists(extractDir))
+                    Directory.Delete(extractDir, true);
             }
             catch { }
         }
@@ -200,7 +204,8 @@ public class UpdateService
         {
             try
             {
-                var dir = Path.GetDirectoryName(DownloadedApkPath);
+                // The whole extract folder, also when the APK lay in a subfolder of it.
+                var dir = _extractDir;
                 if (!string.IsNullOrEmpty(dir) && Directory.Exists(dir))
                 {
                     Directory.Delete(dir, true);

@@ -470,8 +470,7 @@ namespace BriraRio.Platforms.Android
         {
             int loopCount = 0;
             // The loop stops when _running is cleared by OnDestroy or StopP2P, when Connect
-            // returns false, or when Connect throws. Only a false return posts an error to
-            // subscribers.
+            // returns false, or when Connect throws. Both failures post an error to subscribers.
             while (_running && _network != null)
             {
                 loopCount++;
@@ -496,6 +495,9 @@ namespace BriraRio.Platforms.Android
                 catch (Exception ex)
                 {
                     Log.Error(LOG_TAG, "P2P keepalive error: " + ex.Message);
+                    _mainHandler?.Post(() => {
+                        OnP2PError?.Invoke(this, "连接错误: " + ex.Message);
+                    });
                     break;
                 }
 
@@ -552,8 +554,8 @@ namespace BriraRio.Platforms.Android
                 string channelId = "openp2p_service_channel";
                 string channelName = "OpenP2P Service";
 
-                // Notification channels exist from API 26 (O). Before that, the builder ignores
-                // the channel id.
+                // Notification channels, and the builder that takes a channel id, exist from API 26
+                // (O). Before that, the builder takes the context alone.
                 if (global::Android.OS.Build.VERSION.SdkInt >= global::Android.OS.BuildVersionCodes.O)
                 {
                     var nch = new NotificationChannel(channelId, channelName, NotificationImportance.Low);
@@ -561,7 +563,9 @@ namespace BriraRio.Platforms.Android
                     nm?.CreateNotificationChannel(nch);
                 }
 
-                var notification = new Notification.Builder(this, channelId)
+                var notification = (global::Android.OS.Build.VERSION.SdkInt >= global::Android.OS.BuildVersionCodes.O
+                        ? new Notification.Builder(this, channelId)
+                        : new Notification.Builder(this))
                     .SetContentTitle("OpenP2P 服务")
                     .SetContentText("P2P联机服务正在运行")
                     .SetSmallIcon(global::Android.Resource.Drawable.IcDialogInfo)

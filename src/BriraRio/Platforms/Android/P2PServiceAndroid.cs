@@ -72,6 +72,10 @@ namespace BriraRio.Platforms.Android
                 if (!await BindServiceAsync(tsm, "", "", "", "1"))
                 {
                     global::Android.Util.Log.Error(LOG_TAG, "Failed to bind service");
+                    // A connect that comes after the failure must not start the service anyway;
+                    // a newer start that is pending or connected keeps its binding.
+                    if (_serviceConnectTcs.Task is { IsCompleted: true, Result: false })
+                        ReleaseServiceConnection();
                     ErrorOccurred?.Invoke(this, "绑定服务失败");
                     return false;
                 }
@@ -100,6 +104,10 @@ namespace BriraRio.Platforms.Android
                 if (!await BindServiceAsync("", roomCode, localPort, targetPort, "2"))
                 {
                     global::Android.Util.Log.Error(LOG_TAG, "Failed to bind service");
+                    // A connect that comes after the failure must not start the service anyway;
+                    // a newer start that is pending or connected keeps its binding.
+                    if (_serviceConnectTcs.Task is { IsCompleted: true, Result: false })
+                        ReleaseServiceConnection();
                     ErrorOccurred?.Invoke(this, "绑定服务失败");
                     return false;
                 }
@@ -262,7 +270,7 @@ namespace BriraRio.Platforms.Android
         {
             // A fresh completion source per bind; an earlier one is replaced, so late callbacks
             // only affect the newest start.
-            _serviceConnectTcs = new TaskCompletionSource<bool>();
+            var tcs = _serviceConnectTcs = new TaskCompletionSource<bool>();
             
             try
             {
@@ -273,11 +281,13 @@ namespace BriraRio.Platforms.Android
                 intent.PutExtra("targetport", targetPort);
                 intent.PutExtra("role", role);
                 
+                // An earlier binding that is still held, e.g. a second start, is released first.
+                ReleaseServiceConnection();
                 _serviceConnection = new OpenP2PServiceConnection(this);
                 
                 // AutoCreate starts the service if it is not already running. When BindService
-                // returns false the task fails at once, but _serviceConnection stays set and is
-                // unbound by StopAsync.
+                // returns false the task fails at once, and the failed start unbinds
+                // _serviceConnection.
                 if (!_context.BindService(intent, _serviceConnection, Bind.AutoCreate))
                 {
                     global::Android.Util.Log.Error(LOG_TAG, "BindService returned false");
@@ -288,9 +298,8 @@ namespace BriraRio.Platforms.Android
                 Task.Run(async () =>
                 {
                     await Task.Delay(10000);
-                    // Reads the field at expiry, so if another bind has replaced it in under 10
-                    // seconds, this timer can fail the newer bind.
-                    _serviceConnectTcs?.TrySetResult(false);
+                    // Fails only this bind; a newer bind has its own timer.
+                    tcs.TrySetResult(false);
                 });
             }
             catch (System.Exception ex)
@@ -300,6 +309,24 @@ namespace BriraRio.Platforms.Android
             }
             
             return _serviceConnectTcs.Task;
+        }
+
+        /// <summary>
+        /// Unbinds the current connection, if any, without the stop events.
+        /// </summary>
+        private void ReleaseServiceConnection()
+        {
+            if (_serviceConnection == null)
+                return;
+            try
+            {
+                _context.UnbindService(_serviceConnection);
+            }
+            catch (System.Exception unbindEx)
+            {
+                global::Android.Util.Log.Error(LOG_TAG, "UnbindService error: " + unbindEx.Message);
+            }
+            _serviceConnection = null;
         }
 
         /// <summary>
