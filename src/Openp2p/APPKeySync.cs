@@ -56,7 +56,7 @@ namespace Openp2p
 			try {
 				// Java object creation, handle binding and peer registration must happen in this
 				// order for callbacks to reach the wrapper.
-				var __r = _members.InstanceMethods.StartCreateInstance (__id, ((object) this).GetType (), null);
+				var __r = _members.InstanceMethods.StartCreateInstance (__id, GetType (), null);
 				SetHandle (__r.Handle, JniHandleOwnership.TransferLocalRef);
 				_members.InstanceMethods.FinishCreateInstance (__id, this, null);
 			} finally {
@@ -72,8 +72,7 @@ namespace Openp2p
 		
 			// A non-virtual call that bumps the native reference count. Each call must be
 			// balanced, or the native object stays alive.
-			var __rm = _members.InstanceMethods.InvokeNonvirtualInt32Method (__id, this, null);
-			return __rm;
+			return _members.InstanceMethods.InvokeNonvirtualInt32Method (__id, this, null);
 		}
 
 	}

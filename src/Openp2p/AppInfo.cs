@@ -67,7 +67,7 @@ namespace Openp2p
 				// SetHandle then binds it to this wrapper, and FinishCreateInstance completes the
 				// link. Running them in another order would leave the peer unregistered while Java
 				// code might call back.
-				var __r = _members.InstanceMethods.StartCreateInstance (__id, ((object) this).GetType (), null);
+				var __r = _members.InstanceMethods.StartCreateInstance (__id, GetType (), null);
 				// TransferLocalRef lets the wrapper take ownership of the local reference and
 				// replace it with its own handle, so no JNI reference leaks per construction.
 				SetHandle (__r.Handle, JniHandleOwnership.TransferLocalRef);
@@ -107,9 +107,9 @@ namespace Openp2p
 				try {
 					const string __id = "setAppName.(Ljava/lang/String;)V";
 					try {
-						// The unused result and the empty inner finally do nothing. Cleanup
-						// depends only on the outer finally.
-						var __r = _members.InstanceMethods.InvokeNonvirtualVoidMethod (__id, this, __args);
+						// The empty inner finally does nothing. Cleanup depends only on
+						// the outer finally.
+						_members.InstanceMethods.InvokeNonvirtualVoidMethod (__id, this, __args);
 					} finally {
 					}
 				} finally {
@@ -137,7 +137,7 @@ namespace Openp2p
 				try {
 					const string __id = "setConnectTime.(Ljava/lang/String;)V";
 					try {
-						var __r = _members.InstanceMethods.InvokeNonvirtualVoidMethod (__id, this, __args);
+						_members.InstanceMethods.InvokeNonvirtualVoidMethod (__id, this, __args);
 					} finally {
 					}
 				} finally {
@@ -163,7 +163,7 @@ namespace Openp2p
 				try {
 					const string __id = "setDstHost.(Ljava/lang/String;)V";
 					try {
-						var __r = _members.InstanceMethods.InvokeNonvirtualVoidMethod (__id, this, __args);
+						_members.InstanceMethods.InvokeNonvirtualVoidMethod (__id, this, __args);
 					} finally {
 					}
 				} finally {
@@ -180,8 +180,7 @@ namespace Openp2p
 			get {
 				const string __id = "getDstPort.()J";
 			
-				var __rm = _members.InstanceMethods.InvokeNonvirtualInt64Method (__id, this, null);
-				return __rm;
+				return _members.InstanceMethods.InvokeNonvirtualInt64Method (__id, this, null);
 			}
 			[global::Android.Runtime.Register ("setDstPort", "(J)V", "")]
 			set {
@@ -192,7 +191,7 @@ namespace Openp2p
 				try {
 					const string __id = "setDstPort.(J)V";
 					try {
-						var __r = _members.InstanceMethods.InvokeNonvirtualVoidMethod (__id, this, __args);
+						_members.InstanceMethods.InvokeNonvirtualVoidMethod (__id, this, __args);
 					} finally {
 					}
 				} finally {
@@ -208,8 +207,7 @@ namespace Openp2p
 			get {
 				const string __id = "getEnabled.()J";
 			
-				var __rm = _members.InstanceMethods.InvokeNonvirtualInt64Method (__id, this, null);
-				return __rm;
+				return _members.InstanceMethods.InvokeNonvirtualInt64Method (__id, this, null);
 			}
 			[global::Android.Runtime.Register ("setEnabled", "(J)V", "")]
 			set {
@@ -218,7 +216,7 @@ namespace Openp2p
 				try {
 					const string __id = "setEnabled.(J)V";
 					try {
-						var __r = _members.InstanceMethods.InvokeNonvirtualVoidMethod (__id, this, __args);
+						_members.InstanceMethods.InvokeNonvirtualVoidMethod (__id, this, __args);
 					} finally {
 					}
 				} finally {
@@ -243,7 +241,7 @@ namespace Openp2p
 				try {
 					const string __id = "setError.(Ljava/lang/String;)V";
 					try {
-						var __r = _members.InstanceMethods.InvokeNonvirtualVoidMethod (__id, this, __args);
+						_members.InstanceMethods.InvokeNonvirtualVoidMethod (__id, this, __args);
 					} finally {
 					}
 				} finally {
@@ -259,8 +257,7 @@ namespace Openp2p
 			get {
 				const string __id = "getIsActive.()J";
 			
-				var __rm = _members.InstanceMethods.InvokeNonvirtualInt64Method (__id, this, null);
-				return __rm;
+				return _members.InstanceMethods.InvokeNonvirtualInt64Method (__id, this, null);
 			}
 			[global::Android.Runtime.Register ("setIsActive", "(J)V", "")]
 			set {
@@ -269,7 +266,7 @@ namespace Openp2p
 				try {
 					const string __id = "setIsActive.(J)V";
 					try {
-						var __r = _members.InstanceMethods.InvokeNonvirtualVoidMethod (__id, this, __args);
+						_members.InstanceMethods.InvokeNonvirtualVoidMethod (__id, this, __args);
 					} finally {
 					}
 				} finally {
@@ -294,7 +291,7 @@ namespace Openp2p
 				try {
 					const string __id = "setLinkMode.(Ljava/lang/String;)V";
 					try {
-						var __r = _members.InstanceMethods.InvokeNonvirtualVoidMethod (__id, this, __args);
+						_members.InstanceMethods.InvokeNonvirtualVoidMethod (__id, this, __args);
 					} finally {
 					}
 				} finally {
@@ -310,8 +307,7 @@ namespace Openp2p
 			get {
 				const string __id = "getNatType.()J";
 			
-				var __rm = _members.InstanceMethods.InvokeNonvirtualInt64Method (__id, this, null);
-				return __rm;
+				return _members.InstanceMethods.InvokeNonvirtualInt64Method (__id, this, null);
 			}
 			[global::Android.Runtime.Register ("setNatType", "(J)V", "")]
 			set {
@@ -320,7 +316,7 @@ namespace Openp2p
 				try {
 					const string __id = "setNatType.(J)V";
 					try {
-						var __r = _members.InstanceMethods.InvokeNonvirtualVoidMethod (__id, this, __args);
+						_members.InstanceMethods.InvokeNonvirtualVoidMethod (__id, this, __args);
 					} finally {
 					}
 				} finally {
@@ -345,7 +341,7 @@ namespace Openp2p
 				try {
 					const string __id = "setPeerIP.(Ljava/lang/String;)V";
 					try {
-						var __r = _members.InstanceMethods.InvokeNonvirtualVoidMethod (__id, this, __args);
+						_members.InstanceMethods.InvokeNonvirtualVoidMethod (__id, this, __args);
 					} finally {
 					}
 				} finally {
@@ -360,8 +356,7 @@ namespace Openp2p
 			get {
 				const string __id = "getPeerNatType.()J";
 			
-				var __rm = _members.InstanceMethods.InvokeNonvirtualInt64Method (__id, this, null);
-				return __rm;
+				return _members.InstanceMethods.InvokeNonvirtualInt64Method (__id, this, null);
 			}
 			[global::Android.Runtime.Register ("setPeerNatType", "(J)V", "")]
 			set {
@@ -370,7 +365,7 @@ namespace Openp2p
 				try {
 					const string __id = "setPeerNatType.(J)V";
 					try {
-						var __r = _members.InstanceMethods.InvokeNonvirtualVoidMethod (__id, this, __args);
+						_members.InstanceMethods.InvokeNonvirtualVoidMethod (__id, this, __args);
 					} finally {
 					}
 				} finally {
@@ -395,7 +390,7 @@ namespace Openp2p
 				try {
 					const string __id = "setPeerNode.(Ljava/lang/String;)V";
 					try {
-						var __r = _members.InstanceMethods.InvokeNonvirtualVoidMethod (__id, this, __args);
+						_members.InstanceMethods.InvokeNonvirtualVoidMethod (__id, this, __args);
 					} finally {
 					}
 				} finally {
@@ -421,7 +416,7 @@ namespace Openp2p
 				try {
 					const string __id = "setPeerUser.(Ljava/lang/String;)V";
 					try {
-						var __r = _members.InstanceMethods.InvokeNonvirtualVoidMethod (__id, this, __args);
+						_members.InstanceMethods.InvokeNonvirtualVoidMethod (__id, this, __args);
 					} finally {
 					}
 				} finally {
@@ -447,7 +442,7 @@ namespace Openp2p
 				try {
 					const string __id = "setProtocol.(Ljava/lang/String;)V";
 					try {
-						var __r = _members.InstanceMethods.InvokeNonvirtualVoidMethod (__id, this, __args);
+						_members.InstanceMethods.InvokeNonvirtualVoidMethod (__id, this, __args);
 					} finally {
 					}
 				} finally {
@@ -475,7 +470,7 @@ namespace Openp2p
 				try {
 					const string __id = "setProtocol0.(Ljava/lang/String;)V";
 					try {
-						var __r = _members.InstanceMethods.InvokeNonvirtualVoidMethod (__id, this, __args);
+						_members.InstanceMethods.InvokeNonvirtualVoidMethod (__id, this, __args);
 					} finally {
 					}
 				} finally {
@@ -490,8 +485,7 @@ namespace Openp2p
 			get {
 				const string __id = "getPunchPriority.()J";
 			
-				var __rm = _members.InstanceMethods.InvokeNonvirtualInt64Method (__id, this, null);
-				return __rm;
+				return _members.InstanceMethods.InvokeNonvirtualInt64Method (__id, this, null);
 			}
 			[global::Android.Runtime.Register ("setPunchPriority", "(J)V", "")]
 			set {
@@ -500,7 +494,7 @@ namespace Openp2p
 				try {
 					const string __id = "setPunchPriority.(J)V";
 					try {
-						var __r = _members.InstanceMethods.InvokeNonvirtualVoidMethod (__id, this, __args);
+						_members.InstanceMethods.InvokeNonvirtualVoidMethod (__id, this, __args);
 					} finally {
 					}
 				} finally {
@@ -525,7 +519,7 @@ namespace Openp2p
 				try {
 					const string __id = "setRelayMode.(Ljava/lang/String;)V";
 					try {
-						var __r = _members.InstanceMethods.InvokeNonvirtualVoidMethod (__id, this, __args);
+						_members.InstanceMethods.InvokeNonvirtualVoidMethod (__id, this, __args);
 					} finally {
 					}
 				} finally {
@@ -551,7 +545,7 @@ namespace Openp2p
 				try {
 					const string __id = "setRelayNode.(Ljava/lang/String;)V";
 					try {
-						var __r = _members.InstanceMethods.InvokeNonvirtualVoidMethod (__id, this, __args);
+						_members.InstanceMethods.InvokeNonvirtualVoidMethod (__id, this, __args);
 					} finally {
 					}
 				} finally {
@@ -577,7 +571,7 @@ namespace Openp2p
 				try {
 					const string __id = "setRetryTime.(Ljava/lang/String;)V";
 					try {
-						var __r = _members.InstanceMethods.InvokeNonvirtualVoidMethod (__id, this, __args);
+						_members.InstanceMethods.InvokeNonvirtualVoidMethod (__id, this, __args);
 					} finally {
 					}
 				} finally {
@@ -592,8 +586,7 @@ namespace Openp2p
 			get {
 				const string __id = "getShareBandwidth.()J";
 			
-				var __rm = _members.InstanceMethods.InvokeNonvirtualInt64Method (__id, this, null);
-				return __rm;
+				return _members.InstanceMethods.InvokeNonvirtualInt64Method (__id, this, null);
 			}
 			[global::Android.Runtime.Register ("setShareBandwidth", "(J)V", "")]
 			set {
@@ -602,7 +595,7 @@ namespace Openp2p
 				try {
 					const string __id = "setShareBandwidth.(J)V";
 					try {
-						var __r = _members.InstanceMethods.InvokeNonvirtualVoidMethod (__id, this, __args);
+						_members.InstanceMethods.InvokeNonvirtualVoidMethod (__id, this, __args);
 					} finally {
 					}
 				} finally {
@@ -627,7 +620,7 @@ namespace Openp2p
 				try {
 					const string __id = "setSpecRelayNode.(Ljava/lang/String;)V";
 					try {
-						var __r = _members.InstanceMethods.InvokeNonvirtualVoidMethod (__id, this, __args);
+						_members.InstanceMethods.InvokeNonvirtualVoidMethod (__id, this, __args);
 					} finally {
 					}
 				} finally {
@@ -642,8 +635,7 @@ namespace Openp2p
 			get {
 				const string __id = "getSrcPort.()J";
 			
-				var __rm = _members.InstanceMethods.InvokeNonvirtualInt64Method (__id, this, null);
-				return __rm;
+				return _members.InstanceMethods.InvokeNonvirtualInt64Method (__id, this, null);
 			}
 			[global::Android.Runtime.Register ("setSrcPort", "(J)V", "")]
 			set {
@@ -652,7 +644,7 @@ namespace Openp2p
 				try {
 					const string __id = "setSrcPort.(J)V";
 					try {
-						var __r = _members.InstanceMethods.InvokeNonvirtualVoidMethod (__id, this, __args);
+						_members.InstanceMethods.InvokeNonvirtualVoidMethod (__id, this, __args);
 					} finally {
 					}
 				} finally {
@@ -667,8 +659,7 @@ namespace Openp2p
 			get {
 				const string __id = "getSrcPort0.()J";
 			
-				var __rm = _members.InstanceMethods.InvokeNonvirtualInt64Method (__id, this, null);
-				return __rm;
+				return _members.InstanceMethods.InvokeNonvirtualInt64Method (__id, this, null);
 			}
 			[global::Android.Runtime.Register ("setSrcPort0", "(J)V", "")]
 			set {
@@ -677,7 +668,7 @@ namespace Openp2p
 				try {
 					const string __id = "setSrcPort0.(J)V";
 					try {
-						var __r = _members.InstanceMethods.InvokeNonvirtualVoidMethod (__id, this, __args);
+						_members.InstanceMethods.InvokeNonvirtualVoidMethod (__id, this, __args);
 					} finally {
 					}
 				} finally {
@@ -702,7 +693,7 @@ namespace Openp2p
 				try {
 					const string __id = "setVersion.(Ljava/lang/String;)V";
 					try {
-						var __r = _members.InstanceMethods.InvokeNonvirtualVoidMethod (__id, this, __args);
+						_members.InstanceMethods.InvokeNonvirtualVoidMethod (__id, this, __args);
 					} finally {
 					}
 				} finally {
@@ -728,7 +719,7 @@ namespace Openp2p
 				try {
 					const string __id = "setWhitelist.(Ljava/lang/String;)V";
 					try {
-						var __r = _members.InstanceMethods.InvokeNonvirtualVoidMethod (__id, this, __args);
+						_members.InstanceMethods.InvokeNonvirtualVoidMethod (__id, this, __args);
 					} finally {
 					}
 				} finally {
@@ -746,8 +737,7 @@ namespace Openp2p
 		
 			// Returns the Java int result unchanged. Its value is defined only by the Java
 			// implementation.
-			var __rm = _members.InstanceMethods.InvokeNonvirtualInt32Method (__id, this, null);
-			return __rm;
+			return _members.InstanceMethods.InvokeNonvirtualInt32Method (__id, this, null);
 		}
 
 	}

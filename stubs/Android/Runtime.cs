@@ -126,7 +126,7 @@ namespace Java.Interop
 
             public void FinishCreateInstance(string constructorSignature, IJavaPeerable self, JniArgumentValue* parameters) { }
 
-            public bool InvokeNonvirtualVoidMethod(string encodedMember, IJavaPeerable self, JniArgumentValue* parameters)
+            public void InvokeNonvirtualVoidMethod(string encodedMember, IJavaPeerable self, JniArgumentValue* parameters)
             {
                 var (name, signature) = Split(encodedMember, "set");
                 object? value = signature[1] switch
@@ -136,7 +136,6 @@ namespace Java.Interop
                     _ => parameters[0].Int64,
                 };
                 Instance(self).Fields[name] = value;
-                return true;
             }
 
             public JniObjectReference InvokeNonvirtualObjectMethod(string encodedMember, IJavaPeerable self, JniArgumentValue* parameters)
