@@ -373,8 +373,8 @@ public class P2PPageViewModel : INotifyPropertyChanged
                 AddLog($"昵称: {nickname}");
                 
                 // randomPort came from an int, so this parse cannot fail.
-                var port_int = int.Parse(randomPort);
-                var playerListJoined = await _playerListService.JoinRoomAsync(JoinRoomCode, nickname, port_int);
+                var localPort = int.Parse(randomPort);
+                var playerListJoined = await _playerListService.JoinRoomAsync(JoinRoomCode, nickname, localPort);
                 if (playerListJoined)
                 {
                     AddLog("已加入玩家管理房间");

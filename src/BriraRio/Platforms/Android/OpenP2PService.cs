@@ -558,9 +558,9 @@ namespace BriraRio.Platforms.Android
                 // (O). Before that, the builder takes the context alone.
                 if (global::Android.OS.Build.VERSION.SdkInt >= global::Android.OS.BuildVersionCodes.O)
                 {
-                    var nch = new NotificationChannel(channelId, channelName, NotificationImportance.Low);
-                    var nm = (NotificationManager)GetSystemService(NotificationService);
-                    nm?.CreateNotificationChannel(nch);
+                    var channel = new NotificationChannel(channelId, channelName, NotificationImportance.Low);
+                    var notificationManager = (NotificationManager)GetSystemService(NotificationService);
+                    notificationManager?.CreateNotificationChannel(channel);
                 }
 
                 var notification = (global::Android.OS.Build.VERSION.SdkInt >= global::Android.OS.BuildVersionCodes.O
