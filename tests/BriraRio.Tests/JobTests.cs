@@ -10,7 +10,7 @@ using static BriraRio.Tests.TestPhone;
 
 namespace BriraRio.Tests;
 
-/// <summary>The jobs of shared/JOBS.md, as a person runs them on the device stand-in.</summary>
+/// <summary>What a person does with the app, run on the device stand-in.</summary>
 public class JobTests
 {
     /// <summary>Each test starts on 首页, with no page that another test left on top of it.</summary>
