@@ -138,21 +138,9 @@ namespace BriraRio.Platforms.Android
                     global::Android.Util.Log.Info(LOG_TAG, "Stopping OpenP2PService");
                 }
                 
-                // Unbind the service
-                if (_serviceConnection != null)
-                {
-                    // An unbind failure is logged but does not stop the state reset below, so the
-                    // role and running flag are still cleared.
-                    try
-                    {
-                        _context.UnbindService(_serviceConnection);
-                    }
-                    catch (System.Exception unbindEx)
-                    {
-                        global::Android.Util.Log.Error(LOG_TAG, "UnbindService error: " + unbindEx.Message);
-                    }
-                    _serviceConnection = null;
-                }
+                // Unbind the service. An unbind failure is logged but does not stop the state
+                // reset below, so the role and running flag are still cleared.
+                ReleaseServiceConnection();
                 
                 _isRunning = false;
                 _role = "0";
